@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum TapjoyStates
+{
+	idle,
+	queryFeaturedApp,
+	queryDisplayAd,
+	queryTapPoints,
+	querySpendPoints,
+	queryAwardPoints
+}
