@@ -38,7 +38,7 @@ public class ShopSaver
             // The editor assembly is loaded by reflection on first use and then cached in the
             // static field for every later call. That way this class needs no compile-time
             // reference to UnityEditor.
-            ShopSaver.editor = Assembly.LoadFile("C:/Program Files/Unity/Editor/Data/lib/UnityEditor.dll");
+            ShopSaver.editor = Assembly.LoadFile(System.IO.Path.GetFullPath("C:/Program Files/Unity/Editor/Data/lib/UnityEditor.dll"));
         }
         object[] objArray = new object[] { obj };
         Type type = ShopSaver.editor.GetType("UnityEditor.AssetDatabase");

@@ -1,0 +1,9 @@
+public enum Buttons
+{
+	None,
+	BuyIAP,
+	BuyPoints,
+	Options,
+	Close,
+	iCloud,
+}

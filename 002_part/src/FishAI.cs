@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FishAI : MonoBehaviour
+{
+	#region MONO_BEHAVIOUR
+	void Start()
+	{
+		FishRegister.instance.RegisterFish(this);
+	}
+	#endregion
+}

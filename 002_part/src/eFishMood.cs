@@ -1,0 +1,6 @@
+public enum eFishMood
+{
+	Normal,
+	Agressive,
+	Depressed,
+}
