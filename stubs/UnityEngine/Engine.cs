@@ -187,6 +187,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.s_vObjects.Where(go => go.transform.parent == null && !go.m_bKeep).ToArray())
 				go.DestroyTree(false);
 			Application.loadedLevel = index;
+			Console.WriteLine("Level " + index + " loaded");
 			Build(s_vLevels[index]);
 		}
 
