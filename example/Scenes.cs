@@ -26,6 +26,7 @@ public static class Scenes
 		Make("Save Game").AddComponent<SaveGame>();
 		Make("Main Loop").AddComponent<MainLoop>();
 		Make("Tutorial").AddComponent<Tutorial>();
+		Make("Food Tutorial").AddComponent<TutorialJedzenie>();
 		Make("Game Input").AddComponent<GameInput>();
 		Make("iCloud").AddComponent<IDiCloudEventListener>();
 		Make("Android Stuff").AddComponent<AndroidStuff>();

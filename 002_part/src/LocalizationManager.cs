@@ -16,10 +16,17 @@ public class LocalizationManager
 
 	public LocalizationManager()
 	{
-		LoadLanguage(ELanguageID.English);
+		ReadTexts(ELanguageID.English);
 	}
 
 	public void LoadLanguage(ELanguageID eLanguageID)
+	{
+		ReadTexts(eLanguageID);
+		if (EventNewLanguageLoaded != null)
+			EventNewLanguageLoaded(eLanguageID);
+	}
+
+	void ReadTexts(ELanguageID eLanguageID)
 	{
 		TextAsset data = (TextAsset)Resources.Load("Localization/" + eLanguageID);
 		m_vTexts.Clear();
@@ -29,9 +36,6 @@ public class LocalizationManager
 			if (nSplit > 0)
 				m_vTexts[strLine.Substring(0, nSplit)] = strLine.Substring(nSplit + 1).TrimEnd('\r');
 		}
-
-		if (EventNewLanguageLoaded != null)
-			EventNewLanguageLoaded(eLanguageID);
 	}
 
 	public string GetText(string strKey)
