@@ -170,9 +170,9 @@ public static class Scenes
 
 		DialogNextItem CONext = dialog.AddComponent<DialogNextItem>();
 		CONext._DialogInOut = COPanel;
-		CONext._Minutes = Label("Minutes", panel.transform);
-		CONext._Hours = Label("Hours", panel.transform);
-		CONext._Days = Label("Days", panel.transform);
+		CONext._Minutes = Label("Minutes", dialog.transform);
+		CONext._Hours = Label("Hours", dialog.transform);
+		CONext._Days = Label("Days", dialog.transform);
 		GameObject icon = Make("Next Item Icon", panel.transform, Vector3.zero);
 		icon.AddComponent<MeshRenderer>().sharedMaterial = Material();
 		icon.AddComponent<FastGUITextureC>();
