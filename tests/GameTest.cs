@@ -37,11 +37,6 @@ public abstract class GameTest : IDisposable
 		return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().First();
 	}
 
-	protected static GameObject Named(string strName)
-	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().First(go => go.name == strName);
-	}
-
 	// The tank after its first frame, with the saved time minutesAgo before now.
 	protected static void LoadTank(int minutesAgo = 0, int points = 5, bool tutorialDone = true)
 	{

@@ -103,19 +103,6 @@ namespace UnityEngine
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
-		// Unity's order: z, then x, then y, in degrees.
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
-		}
-
-		static Quaternion Axis(float ax, float ay, float az, float degrees)
-		{
-			double half = degrees * Math.PI / 360.0;
-			float s = (float)Math.Sin(half);
-			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
-		}
-
 		public Vector3 eulerAngles
 		{
 			get
@@ -223,10 +210,6 @@ namespace UnityEngine
 			this.center = center;
 			this.size = size;
 		}
-
-		public Vector3 extents { get { return size * 0.5f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public static class Mathf

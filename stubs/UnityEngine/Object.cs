@@ -198,11 +198,6 @@ namespace UnityEngine
 			return m_vComponents.OfType<T>().FirstOrDefault();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return m_vComponents.FirstOrDefault(type.IsInstanceOfType);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_vComponents.OfType<T>().ToArray();
@@ -319,16 +314,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return m_GameObject.GetComponent<T>();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return m_GameObject.GetComponents<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			return m_GameObject.GetComponentsInChildren<T>();
 		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
