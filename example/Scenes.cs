@@ -94,7 +94,10 @@ public static class Scenes
 
 	static void BuildBuyPointsPage()
 	{
-		MakeButton("Buy Points Button", Buttons.BuyPoints, null, Px(100, 1050));
+		GameObject open = MakeButton("Buy Points Button", Buttons.BuyPoints, null, Px(100, 1050)).gameObject;
+		open.AddComponent<MeshRenderer>().sharedMaterial = Material();
+		open.AddComponent<BorderedGUI>().Wymiary = new Vector2(1.2f, 0.8f);
+		open.AddComponent<ButtonGlow>().Offset = new Vector2(0, 0.5f);
 		MakeButton("Close Button", Buttons.Close, null, Px(320, 100));
 
 		GameObject page = Make("Buy Points Page");

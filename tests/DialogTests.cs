@@ -59,6 +59,8 @@ public class DialogTests : GameTest
 		Assert.Equal(0.0f, Alpha(COFade));
 		Assert.Equal(1, nHidden);
 		Assert.False(COFade.gameObject.activeSelf);
+		COFade.FindRenderers();
+		Assert.Equal(new[] { "Baby Mode Panel" }, COFade._Renderers.Select(r => r.name));
 	}
 
 	[Fact]
@@ -201,9 +203,11 @@ public class DialogTests : GameTest
 		Assert.Equal(new Vector2(0.5f, 0), button.GetComponent<FastGUITextureC>().UvStart);
 		Assert.Equal(new Vector2(0.5f, 0), button.GetComponent<MeshRenderer>().material.mainTextureOffset);
 		Host.Release();
-		Assert.Equal(Vector2.zero, button.GetComponent<FastGUITextureC>().UvStart);
-
+		Assert.Equal(new Vector2(0, 0), button.GetComponent<FastGUITextureC>().UvStart);
+		BorderedGUI COOpen = Find<BorderedGUI>();
 		Host.Press(100, 1050);
+		Assert.Equal(new Vector2(0, 0.5f), COOpen.UvStart);
+
 		Host.Move(10, 600);
 		Host.Release();
 		Click(10, 600);

@@ -9,6 +9,14 @@ public class PagesTests : GameTest
 		return Find<BuyPointsPage>().BuyButtonText;
 	}
 
+	static void DragSelectorTo(float x)
+	{
+		Host.Press(320, 600);
+		Host.Move(x, 600);
+		Host.Release();
+		Host.Step();
+	}
+
 	[Fact]
 	public void TheBuyPointsPageListsOffersFollowsTheSelectionAndBuys()
 	{
@@ -54,21 +62,35 @@ public class PagesTests : GameTest
 	{
 		LoadTank();
 		Click(100, 1050);
-		Host.Press(320, 600);
-		Host.Move(20, 600);
-		Host.Release();
-		Host.Step();
+		DragSelectorTo(20);
 		Assert.Equal("Buy $2.99", BuyLabel().text);
 
 		PlayerPrefs.SetInt("Bought pack_special", 1);
 		Assert.True(Store.instance.isWholePackBought());
 		Click(320, 100);
 		Click(100, 1050);
-		Host.Press(320, 600);
-		Host.Move(20, 600);
-		Host.Release();
-		Host.Step();
+		DragSelectorTo(20);
 		Assert.Equal("Buy $0.99", BuyLabel().text);
+	}
+
+	[Fact]
+	public void APaidProductWithoutExtraPointsAddsItsAmount()
+	{
+		LoadTank();
+		StoreKitBinding.answerPaidForTest(true);
+		Store.instance.BuyItem(2);
+		Assert.Equal(1005, SaveGame.Points);
+		Assert.Equal(0, SaveGame.ExtraPoints);
+	}
+
+	[Fact]
+	public void ALongLabelShrinksToFitItsBox()
+	{
+		LoadTank();
+		TextMesh COText = BuyLabel();
+		COText.text = new string('x', 40);
+		LocalizationTextMesh.UpdateCharacterSize(COText, new Vector2(6.14f, 1.29f), 0.25f);
+		Assert.Equal(6.14f / 40, COText.characterSize, 4);
 	}
 
 	[Fact]

@@ -211,7 +211,8 @@ public class PointsTests : GameTest
 
 		Assert.Equal(0, JavaVM.DestroyJavaVM());
 		Assert.Equal(-1, JavaVM.GetEnv(JNI_VERSION_1_6));
-		Assert.Equal(-1, JavaVM.AttachCurrentThread());
+		new IDToolkit().init();
+		Assert.Contains("Error: IDToolkit -> AttachCurrentThread failed: -1", Log);
 		Assert.Equal(0, JNI_CreateJavaVM());
 	}
 
