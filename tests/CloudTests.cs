@@ -65,6 +65,18 @@ public class CloudTests : GameTest
 	}
 
 	[Fact]
+	public void ALevelLoadLeavesEachListenerSubscribedOnce()
+	{
+		LoadTank(0, 100);
+		Host.LoadLevel(0);
+		Host.LoadLevel(1);
+		Host.Step();
+		Click(540, 1050);
+		Click(540, 100);
+		Assert.Equal(2, Log.Split("HandleInt = Points").Length - 1);
+	}
+
+	[Fact]
 	public void SetAndGetReachTheCloudOnlyWhileItIsOn()
 	{
 		IDiCloudEventListener.SetInt("Fish", 3);

@@ -52,8 +52,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Awake (and OnEnable) for each script of an active object that has not woken yet.
-		internal static void Activate(GameObject root)
+		// Awake and OnEnable for each script of an active object that has not woken yet; when the
+		// object was reactivated, OnEnable for the scripts that woke before too.
+		internal static void Activate(GameObject root, bool bReactivated)
 		{
 			if (s_bLoading || !root.activeInHierarchy)
 				return;
@@ -63,13 +64,13 @@ namespace UnityEngine
 				{
 					if (!go.activeInHierarchy)
 						break;
-					bool bWasAwake = c.m_bAwoken;
-					if (!bWasAwake)
+					bool bNew = !c.m_bAwoken;
+					if (bNew)
 					{
 						c.m_bAwoken = true;
 						Call(c, "Awake", null);
 					}
-					if (go.activeInHierarchy && c.isEnabled && !c.m_bDestroyed)
+					if ((bNew || bReactivated) && go.activeInHierarchy && c.isEnabled && !c.m_bDestroyed)
 						Call(c, "OnEnable", null);
 				}
 			}
@@ -178,7 +179,7 @@ namespace UnityEngine
 				Engine.s_bLoading = false;
 			}
 			foreach (GameObject go in GameObject.s_vObjects.Where(go => go.transform.parent == null).ToArray())
-				Engine.Activate(go);
+				Engine.Activate(go, false);
 		}
 
 		public static void LoadLevel(int index)

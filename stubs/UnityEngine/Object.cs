@@ -60,7 +60,7 @@ namespace UnityEngine
 			foreach (Object o in map.Values)
 				if (o is Component)
 					Remap(o, map);
-			Engine.Activate(clone);
+			Engine.Activate(clone, false);
 			return comp != null ? map[comp] : clone;
 		}
 
@@ -166,7 +166,7 @@ namespace UnityEngine
 			if (value)
 			{
 				m_bActive = true;
-				Engine.Activate(this);
+				Engine.Activate(this, true);
 			}
 			else
 			{
@@ -189,7 +189,7 @@ namespace UnityEngine
 			c.m_GameObject = this;
 			Engine.SetSerializedDefaults(c, 0);
 			m_vComponents.Add(c);
-			Engine.Activate(this);
+			Engine.Activate(this, false);
 			return c;
 		}
 
