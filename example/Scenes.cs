@@ -23,12 +23,12 @@ public static class Scenes
 
 	public static void Tank()
 	{
+		Make("iCloud").AddComponent<IDiCloudEventListener>();
 		Make("Save Game").AddComponent<SaveGame>();
 		Make("Main Loop").AddComponent<MainLoop>();
 		Make("Tutorial").AddComponent<Tutorial>();
 		Make("Food Tutorial").AddComponent<TutorialJedzenie>();
 		Make("Game Input").AddComponent<GameInput>();
-		Make("iCloud").AddComponent<IDiCloudEventListener>();
 		Make("Android Stuff").AddComponent<AndroidStuff>();
 		Make("Tapjoy").AddComponent<Tapjoy>();
 		Make("StoreKit Callbacks").AddComponent<StoreKitManagerCallbacks>();

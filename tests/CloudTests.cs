@@ -39,6 +39,31 @@ public class CloudTests : GameTest
 	}
 
 	[Fact]
+	public void AChangeWrittenWhileTheGamePlaysIsMergedOnResume()
+	{
+		PlayerPrefs.SetInt("CloudEnabled", 1);
+		LoadTank(0, 100);
+		foreach (int nPoints in new[] { 900, 950 })
+		{
+			OtherDeviceWrites("Points=" + nPoints);
+			Host.Pause();
+			Host.Resume();
+			Assert.Equal(nPoints, SaveGame.Points);
+			Assert.Equal(nPoints, PlayerPrefs.GetInt("Points"));
+		}
+	}
+
+	[Fact]
+	public void AtLaunchTheCloudPointsAreRead()
+	{
+		PlayerPrefs.SetInt("CloudEnabled", 1);
+		OtherDeviceWrites("Points=500");
+		LoadTank(3, 100);
+		Assert.Equal(500, SaveGame.Points);
+		Assert.Contains("Points=500", CloudFile());
+	}
+
+	[Fact]
 	public void WithTheCloudOffNothingMerges()
 	{
 		LoadTank(0, 100);
@@ -96,6 +121,7 @@ public class CloudTests : GameTest
 	public void EarnedPointsAreSavedToTheCloudAndLeavingSavesIt()
 	{
 		PlayerPrefs.SetInt("CloudEnabled", 1);
+		OtherDeviceWrites("Points=100");
 		LoadTank(0, 100);
 		SaveGame.ExtraPoints = 1;
 		Host.Step();

@@ -40,6 +40,7 @@ public class PointsTests : GameTest
 	public void OfflineTimeAtLaunchEarnsPointsAndIsSentToTheCloud()
 	{
 		PlayerPrefs.SetInt("CloudEnabled", 1);
+		System.IO.File.WriteAllText(iCloudPrefsWrapper.FilePath, "Points=5\n");
 		LoadTank(600);
 
 		Assert.Equal(65, SaveGame.Points);

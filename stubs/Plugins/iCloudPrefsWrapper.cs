@@ -1,7 +1,7 @@
 // Stand-in for the cloud key-value store, doing its work over a file shared by every writer: the
 // file named by the CLOUD_STORE setting (environment), else CloudStore.txt in the folder the
-// program runs in. Save writes this device's changes; synchronize reads the others' changes and
-// reports their keys. Not the service.
+// program runs in. Save writes this device's changes and marks only those as known; synchronize
+// reads the others' changes and reports their keys. Not the service.
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,13 +45,15 @@ public static class iCloudPrefsWrapper
 		foreach (string key in s_vDirty)
 		{
 			if (s_vValues.ContainsKey(key))
-				file[key] = s_vValues[key];
+				file[key] = s_vStored[key] = s_vValues[key];
 			else
+			{
 				file.Remove(key);
+				s_vStored.Remove(key);
+			}
 		}
 		File.WriteAllLines(FilePath, file.Select(kv => kv.Key + "=" + kv.Value));
 		s_vDirty.Clear();
-		s_vStored = file;
 	}
 
 	// Takes what other writers changed since this device last read the file, then writes this
