@@ -13,6 +13,7 @@ public class ExportTests : GameTest
 		public Vector3 offset = new Vector3(1, 2, 3);
 		public Color tint = Color.white;
 		public GameObject target;
+		public GameObject unset;
 		public Camera view;
 		public Camera none;
 		public string text;
@@ -75,6 +76,9 @@ public class ExportTests : GameTest
 		var bare = new GameObject("No Filter");
 		bare.transform.parent = prefab.transform;
 		bare.AddComponent<MeshRenderer>();
+		var screenEye = new GameObject("Screen Eye");
+		screenEye.transform.parent = prefab.transform;
+		screenEye.AddComponent<Camera>();
 		Probe COProbe = prefab.AddComponent<Probe>();
 		COProbe.target = eye;
 		COProbe.view = COCamera;
@@ -99,6 +103,7 @@ public class ExportTests : GameTest
 		XElement probe = components.Element("MonoBehaviour");
 		Assert.Equal("2", (string)probe.Element("offset").Element("Y"));
 		Assert.Equal(eye.GetHashCode().ToString("X"), (string)probe.Element("target").Element("Hash"));
+		Assert.Equal("0", (string)probe.Element("unset").Element("Hash"));
 		Assert.Equal(COCamera.GetHashCode().ToString("X"), (string)probe.Element("view"));
 		Assert.Equal("0", (string)probe.Element("none"));
 		Assert.Equal("undefined", (string)probe.Element("text"));
@@ -110,6 +115,7 @@ public class ExportTests : GameTest
 		Assert.Equal("True", (string)particles.Element("ParticleEmitter").Element("OneShot"));
 		Assert.Equal("Eye Target (RenderTexture)", (string)children[1].Element("Components").Element("Camera").Element("targetTexture"));
 		Assert.Equal(new[] { "Transform" }, Names(children[2].Element("Components")));
+		Assert.Equal("", (string)children[3].Element("Components").Element("Camera").Element("targetTexture"));
 	}
 
 	[Fact]

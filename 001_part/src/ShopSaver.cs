@@ -62,14 +62,17 @@ public class ShopSaver
             {
                 string resource_name = saver.items[i].resource_name;
                 GameObject gameObject = Resources.Load(resource_name) as GameObject;
+                if (gameObject == null)
+                {
+                    Debug.LogWarning("Shop Saver -> SetObject -> no resource " + resource_name);
+                    continue;
+                }
                 // This must be set before AddGameObject runs. AddAlias prefixes IDs with it, so
                 // root "Fish" and id "3" give "Fish_3". Because the field is static, it keeps the
                 // last root until it is reassigned.
                 ShopSaver.currentRootObjectName = gameObject.name;
                 ShopSaver.AddGameObject(xmlDoc, parent, gameObject);
                 // Items whose prefabs share a name write to the same file, and the last one wins.
-                // Resources.Load returns null for an unknown resource name, which makes the line
-                // above throw.
                 string filename = "D:\\iQuarium 2\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + gameObject.name + ".xml";
                 ShopSaver.SaveXmlScene(gameObject, filename);
                 filename = "D:\\iQuarium 2 - Kopia\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + gameObject.name + ".xml";
@@ -200,7 +203,9 @@ public class ShopSaver
                 {
                     ShopSaver.AddChild<string>(xmlDoc, parent, "Vector", GetAssetPath(sharedMesh));
                 }
+                element2.AppendChild(parent);
             }
+            element.AppendChild(element2);
         }
     }
 
@@ -342,7 +347,7 @@ public class ShopSaver
         AddChild<float>(xmlDoc, element, "fieldOfView", camera.fieldOfView);
         AddChild<float>(xmlDoc, element, "fov", camera.fieldOfView);
         AddChild<bool>(xmlDoc, element, "isOrthoGraphic", camera.isOrthoGraphic);
-        AddChild<float[]>(xmlDoc, element, "layerCullDistances", camera.layerCullDistances);
+        AddChild<string>(xmlDoc, element, "layerCullDistances", string.Join(" ", camera.layerCullDistances));
         AddChild<float>(xmlDoc, element, "near", camera.nearClipPlane);
         AddChild<float>(xmlDoc, element, "nearClipPlane", camera.nearClipPlane);
         AddChild<bool>(xmlDoc, element, "orthographic", camera.orthographic);
@@ -468,9 +473,8 @@ public class ShopSaver
                             GameObject go = info.GetValue(mono) as GameObject;
                             XmlElement ele_go = xmlDoc.CreateElement(info.Name);
                             ele_go.SetAttribute("Type", "GameObject");
-                            // A null GameObject field throws here. Nothing catches it in this
-                            // branch, so the whole export stops.
-                            ShopSaver.AddChild<string>(xmlDoc, ele_go, "Hash", string.Format("{0:X}", go.GetHashCode()));
+                            // An unassigned field gets hash 0, as component fields do.
+                            ShopSaver.AddChild<string>(xmlDoc, ele_go, "Hash", string.Format("{0:X}", (go != null) ? go.GetHashCode() : 0));
                             element.AppendChild(ele_go);
                             continue;
                         }
@@ -565,8 +569,8 @@ public class ShopSaver
 
     /// <summary>
     /// Vector3, Vector2 and Color are split into child elements with a Type attribute. Everything
-    /// else becomes one element with ToString() text. In that last case a null value, such as a
-    /// camera without a targetTexture, throws.
+    /// else becomes one element with ToString() text, empty for a null value such as a camera
+    /// without a targetTexture.
     /// </summary>
     private static void AddChild<T>(XmlDocument xmlDoc, XmlElement parent, string name, T value)
     {
@@ -606,7 +610,7 @@ public class ShopSaver
         else
         {
             XmlElement element4 = xmlDoc.CreateElement(name);
-            element4.InnerText = value.ToString();
+            element4.InnerText = (value != null) ? value.ToString() : string.Empty;
             parent.AppendChild(element4);
         }
     }
