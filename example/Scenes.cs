@@ -203,7 +203,7 @@ public static class Scenes
 		CODemo.ryba = vItems[0];
 		CODemo.piasek = vItems[1];
 		CODemo.tla = new[] { vItems[2], vItems[3] };
-		CODemo.Other = new[] { null, vItems[4], vItems[5], vItems[6], vItems[7], new Item_Shop { ResourceName = "Items/Missing" } };
+		CODemo.Other = new[] { vItems[4], vItems[5], vItems[6], vItems[7], new Item_Shop { ResourceName = "Items/Missing" } };
 	}
 
 	static GameObject Make(string strName, Transform parent = null, Vector3 vPos = default(Vector3))

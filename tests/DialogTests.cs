@@ -137,6 +137,11 @@ public class DialogTests : GameTest
 		Host.Run(0.6f);
 		Assert.False(CODialog.Visible);
 		Assert.False(CODialog._Hours.Visible);
+
+		CODialog.EvShowDialogNextItem(vCastles[0], vPlants[0]);
+		CODialog.Visible = true;
+		Host.Run(4.5f);
+		Assert.InRange(CODialog._ProgressBar.Wymiary.x, 1.6f, 1.72f);
 	}
 
 	[Theory]

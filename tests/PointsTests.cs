@@ -96,7 +96,7 @@ public class PointsTests : GameTest
 	[Theory]
 	[InlineData(0, 30, 8)] // Normal: 30 minutes
 	[InlineData(3000, 30, 6)] // Agressive: half of them
-	[InlineData(8000, 30, 293)] // Depressed: two days' worth
+	[InlineData(8000, 1000, 15)] // Depressed: a tenth of them
 	public void PointsWhilePlayingFollowTheMood(int nHunger, int nMinutes, int nPoints)
 	{
 		LoadTank();

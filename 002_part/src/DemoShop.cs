@@ -61,9 +61,8 @@ public class DemoShop : MonoBehaviour
 	{
 		for (int q=0; q!=losy.Length; q++)
 		{
-			// A pick of 0 is skipped, as is any pick at or past Other.Length, so fewer than three
-			// popups may appear.
-			if (losy[q] > 0 && losy[q] < Other.Length)
+			// A pick at or past Other.Length is skipped, so fewer than three popups may appear.
+			if (losy[q] >= 0 && losy[q] < Other.Length)
 			{
 				// Each popup waits two seconds first, so three valid picks take six seconds.
 				yield return new WaitForSeconds(2.0f);

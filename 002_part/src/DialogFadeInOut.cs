@@ -173,9 +173,7 @@ public class DialogFadeInOut : DialogInOut
 	{
 		if(bVisible)
 		{
-			// This passes an already-evaluated value into SetBlend, which evaluates the curve
-			// again.
-			SetBlend(_Animation.Evaluate(1.0f));
+			SetBlend(1.0f);
 			m_eState = EState.ACTIVE_GLOW;
 			gameObject.SetActive(true);
 			

@@ -101,6 +101,7 @@ public class DialogNextItem : TDialog
 		// to 0..1 by InverseLerp.
 		m_fTargetProgress = (float)Mathf.InverseLerp(prev_item.WarunekPojawienia, item.WarunekPojawienia, SaveGame.Points);
 		_ProgressBar.Wymiary.x = 0.5f;
+		m_fCurrentProgress = 0.0f;
 		
 		// Assumes 1 point per 10 minutes. For example, 30 points short gives 300 minutes, which
 		// shows hours.

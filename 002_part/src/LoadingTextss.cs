@@ -110,9 +110,8 @@ public class LoadingTextss : MonoBehaviour
             }
         }
         
-        // Appends whatever remains after the last cut; if that tail is a single character, it is
-        // not appended.
-        if(lastcut < pos -1) 
+        // Appends whatever remains after the last cut.
+        if(lastcut < pos) 
         { // If more entries that width over, fix last few broken off
             if (cutpos <= lastcut) 
             {

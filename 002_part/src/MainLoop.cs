@@ -170,9 +170,8 @@ public class MainLoop : MonoBehaviour
 				switch (SaveGame.instance.getFishMood())
 				{
 				case eFishMood.Depressed:
-					// Depressed always credits a fixed 2 days (288 points), regardless of the
-					// actual time.
-					m_nMinutesSinceLastTurnOn = 24 * 60 * 2;
+					// One point per 100 minutes, as past 5 days of hunger offline.
+					m_nMinutesSinceLastTurnOn = m_nMinutesSinceLastTurnOn / 10;
 					break;
 				case eFishMood.Agressive:
 					m_nMinutesSinceLastTurnOn = m_nMinutesSinceLastTurnOn / 2;
