@@ -20,15 +20,15 @@ public class ExportTests : GameTest
 	}
 
 	// ShopSaver's two folders; on this machine they are file names in the folder it runs in.
-	static string Folder(int nIndex)
+	static string Folder(string strConstant)
 	{
-		return (string)typeof(ShopSaver).GetField("path" + nIndex, BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
+		return (string)typeof(ShopSaver).GetField(strConstant, BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
 	}
 
 	static XElement Exported(string strName)
 	{
-		string strXml = File.ReadAllText(Folder(1) + strName + ".xml");
-		Assert.Equal(strXml, File.ReadAllText(Folder(2) + strName + ".xml"));
+		string strXml = File.ReadAllText(Folder("prefabsPath") + strName + ".xml");
+		Assert.Equal(strXml, File.ReadAllText(Folder("prefabsCopyPath") + strName + ".xml"));
 		return XDocument.Parse(strXml).Root.Element("GameObject");
 	}
 
@@ -128,8 +128,8 @@ public class ExportTests : GameTest
 		COSkin.sharedMesh = Asset(new Mesh(), "Assets/Meshes/Fish.fbx");
 		COSkin.sharedMaterial = Material("Diffuse", "Assets/Textures/Fish.png");
 
-		ShopSaver.SaveXmlScene(fish, Folder(1) + "Skinned Fish.xml");
-		ShopSaver.SaveXmlScene(fish, Folder(2) + "Skinned Fish.xml");
+		ShopSaver.SaveXmlScene(fish, Folder("prefabsPath") + "Skinned Fish.xml");
+		ShopSaver.SaveXmlScene(fish, Folder("prefabsCopyPath") + "Skinned Fish.xml");
 
 		XElement go = Exported("Skinned Fish");
 		Assert.Null(go.Element("Children"));

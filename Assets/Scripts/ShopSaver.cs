@@ -10,15 +10,11 @@ using UnityEngine;
 /// </summary>
 public class ShopSaver
 {
-    private const string path1 = "D:\\iQuarium 2\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\";
-    private const string path2 = "D:\\iQuarium 2 - Kopia\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\";
+    private const string prefabsPath = "D:\\iQuarium 2\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\";
+    private const string prefabsCopyPath = "D:\\iQuarium 2 - Kopia\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\";
     public ShopItem[] items;
     private static Assembly editor = null;
     private static string currentRootObjectName = string.Empty;
-
-    public ShopSaver()
-    {
-    }
 
     public static void RippCustom(GameObject custom)
     {
@@ -26,8 +22,8 @@ public class ShopSaver
         // the same name overwrite each other's files.
         if (custom != null)
         {
-            ShopSaver.SaveXmlScene(custom, "D:\\iQuarium 2\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + custom.name + ".xml");
-            ShopSaver.SaveXmlScene(custom, "D:\\iQuarium 2 - Kopia\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + custom.name + ".xml");
+            ShopSaver.SaveXmlScene(custom, prefabsPath + custom.name + ".xml");
+            ShopSaver.SaveXmlScene(custom, prefabsCopyPath + custom.name + ".xml");
         }
     }
 
@@ -40,12 +36,11 @@ public class ShopSaver
             // reference to UnityEditor.
             ShopSaver.editor = Assembly.LoadFile(System.IO.Path.GetFullPath("C:/Program Files/Unity/Editor/Data/lib/UnityEditor.dll"));
         }
-        object[] objArray = new object[] { obj };
         Type type = ShopSaver.editor.GetType("UnityEditor.AssetDatabase");
         // AssetDatabase.GetAssetPath is static, so the target is null. The result is a
         // project-relative asset path, and it is what ties exported meshes and textures back to
         // asset files.
-        return (string) type.InvokeMember("GetAssetPath", BindingFlags.InvokeMethod, null, null, objArray);
+        return (string) type.InvokeMember("GetAssetPath", BindingFlags.InvokeMethod, null, null, new object[] { obj });
     }
 
     public static void SetObject(string name, object value)
@@ -73,9 +68,9 @@ public class ShopSaver
                 ShopSaver.currentRootObjectName = gameObject.name;
                 ShopSaver.AddGameObject(xmlDoc, parent, gameObject);
                 // Items whose prefabs share a name write to the same file, and the last one wins.
-                string filename = "D:\\iQuarium 2\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + gameObject.name + ".xml";
+                string filename = prefabsPath + gameObject.name + ".xml";
                 ShopSaver.SaveXmlScene(gameObject, filename);
-                filename = "D:\\iQuarium 2 - Kopia\\WP7\\xQuarium\\xQuariumContent\\Prefabs\\" + gameObject.name + ".xml";
+                filename = prefabsCopyPath + gameObject.name + ".xml";
                 ShopSaver.SaveXmlScene(gameObject, filename);
             }
         }
@@ -110,13 +105,13 @@ public class ShopSaver
         ShopSaver.AddChild<string>(xmlDoc, element, "tag", gameObject.tag);
 
         int childCount = gameObject.transform.childCount;
-        SkinnedMeshRenderer component = null;
+        SkinnedMeshRenderer skinnedRenderer = null;
         for(int i=0;i<childCount;i++)
         {
             // Only direct children are checked. The first child that has a SkinnedMeshRenderer
             // stops the search, and later children are not looked at.
-            component = gameObject.transform.GetChild(i).GetComponent<SkinnedMeshRenderer>();
-            if(component != null)
+            skinnedRenderer = gameObject.transform.GetChild(i).GetComponent<SkinnedMeshRenderer>();
+            if(skinnedRenderer != null)
             {
                 Debug.Log("powinno olac childy...");
                 break;
@@ -125,33 +120,32 @@ public class ShopSaver
 
         // If any direct child has a skinned renderer, the children are not written as separate
         // GameObjects. That child's renderer is instead folded into this object's own Components.
-        if(childCount > 0 && component == null)
+        if(childCount > 0 && skinnedRenderer == null)
         {
             Debug.Log("childy");
-            XmlElement element2 = xmlDoc.CreateElement("Children");
+            XmlElement childrenElement = xmlDoc.CreateElement("Children");
             foreach(Transform t in gameObject.transform)
             {
-                ShopSaver.AddGameObject(xmlDoc, element2, t.gameObject);
+                ShopSaver.AddGameObject(xmlDoc, childrenElement, t.gameObject);
             }
-            element.AppendChild(element2);
+            element.AppendChild(childrenElement);
         }
 
         Component[] components = gameObject.GetComponents<Component>();
-        int num2 = components.Length;
-        if ((num2 > 0) || (component != null))
+        if (components.Length > 0 || skinnedRenderer != null)
         {
-            XmlElement element3 = xmlDoc.CreateElement("Components");
+            XmlElement componentsElement = xmlDoc.CreateElement("Components");
             // The folded child renderer goes first, ahead of this object's own components, so
             // readers see it before the Transform.
-            if(component != null)
+            if(skinnedRenderer != null)
             {
-                ShopSaver.AddComponent(xmlDoc, element3, component);
+                ShopSaver.AddComponent(xmlDoc, componentsElement, skinnedRenderer);
             }
-            for (int j = 0; j < num2; j++)
+            for (int j = 0; j < components.Length; j++)
             {
-                ShopSaver.AddComponent(xmlDoc, element3, components[j]);
+                ShopSaver.AddComponent(xmlDoc, componentsElement, components[j]);
             }
-            element.AppendChild(element3);
+            element.AppendChild(componentsElement);
         }
         parent.AppendChild(element);
     }
@@ -160,38 +154,38 @@ public class ShopSaver
     {
         // The prefab is instantiated so that world values come from a fresh instance. It is
         // removed with DestroyImmediate because deferred Destroy does not run in edit mode.
-        GameObject obj2 = UnityEngine.Object.Instantiate(Resources.Load(item.resource_name)) as GameObject;
+        GameObject instance = UnityEngine.Object.Instantiate(Resources.Load(item.resource_name)) as GameObject;
         XmlElement element = xmlDoc.CreateElement("Item");
         element.SetAttribute("Name", item.name);
-        XmlElement element2 = xmlDoc.CreateElement("PrefabName");
-        element2.InnerText = item.resource_name;
-        element.AppendChild(element2);
-        ShopSaver.AddRenderers(xmlDoc, element, obj2);
-        ShopSaver.AddTransformation(xmlDoc, element, obj2.transform);
+        XmlElement prefabNameElement = xmlDoc.CreateElement("PrefabName");
+        prefabNameElement.InnerText = item.resource_name;
+        element.AppendChild(prefabNameElement);
+        ShopSaver.AddRenderers(xmlDoc, element, instance);
+        ShopSaver.AddTransformation(xmlDoc, element, instance.transform);
         parent.AppendChild(element);
-        UnityEngine.Object.DestroyImmediate(obj2);
+        UnityEngine.Object.DestroyImmediate(instance);
     }
 
-    private static void AddRenderers(XmlDocument xmlDoc, XmlElement element, GameObject prefab)
+    private static void AddRenderers(XmlDocument xmlDoc, XmlElement parent, GameObject prefab)
     {
-        Renderer[] componentsInChildren = prefab.GetComponentsInChildren<Renderer>();
-        if (componentsInChildren.Length > 0)
+        Renderer[] renderers = prefab.GetComponentsInChildren<Renderer>();
+        if (renderers.Length > 0)
         {
-            XmlElement element2 = xmlDoc.CreateElement("Renderers");
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            XmlElement renderersElement = xmlDoc.CreateElement("Renderers");
+            for (int i = 0; i < renderers.Length; i++)
             {
-                Renderer renderer = componentsInChildren[i];
-                XmlElement parent = xmlDoc.CreateElement("Renderer");
-                parent.SetAttribute("Type", renderer.GetType().ToString());
+                Renderer renderer = renderers[i];
+                XmlElement element = xmlDoc.CreateElement("Renderer");
+                element.SetAttribute("Type", renderer.GetType().ToString());
                 Mesh sharedMesh = null;
                 if (renderer is MeshRenderer)
                 {
                     // A MeshRenderer's mesh lives on the MeshFilter beside it, while a skinned
                     // renderer holds its own mesh. Renderers of other types get no mesh path.
-                    MeshFilter component = renderer.gameObject.GetComponent<MeshFilter>();
-                    if (component != null)
+                    MeshFilter filter = renderer.gameObject.GetComponent<MeshFilter>();
+                    if (filter != null)
                     {
-                        sharedMesh = component.sharedMesh;
+                        sharedMesh = filter.sharedMesh;
                     }
                 }
                 else if (renderer is SkinnedMeshRenderer)
@@ -201,11 +195,11 @@ public class ShopSaver
                 // Unity's Object bool conversion also treats a destroyed mesh as absent.
                 if (sharedMesh)
                 {
-                    ShopSaver.AddChild<string>(xmlDoc, parent, "Vector", GetAssetPath(sharedMesh));
+                    ShopSaver.AddChild<string>(xmlDoc, element, "Vector", GetAssetPath(sharedMesh));
                 }
-                element2.AppendChild(parent);
+                renderersElement.AppendChild(element);
             }
-            element.AppendChild(element2);
+            parent.AppendChild(renderersElement);
         }
     }
 
@@ -217,7 +211,7 @@ public class ShopSaver
         string name = shader.name;
         // Only these three shaders carry the extra light and alpha textures. For any other shader,
         // only its name is written.
-        if ((((name == "Swiatlo Akwarium no ZBuffer") || (name == "Swiatlo Akwarium AlphaTest")) || (name == "Swiatlo Akwarium")))
+        if (name == "Swiatlo Akwarium no ZBuffer" || name == "Swiatlo Akwarium AlphaTest" || name == "Swiatlo Akwarium")
         {
             ShopSaver.AddChild<string>(xmlDoc, element, "LightAlphaTexture", GetAssetPath(material.GetTexture("_AlfaTex")));
             ShopSaver.AddChild<string>(xmlDoc, element, "LightTexture", GetAssetPath(material.GetTexture("_Swiatlo")));
@@ -225,37 +219,37 @@ public class ShopSaver
         parent.AppendChild(element);
     }
 
-    private static XmlElement AddMeshRenderer(XmlDocument xmlDoc, XmlElement element, MeshRenderer renderer)
+    private static XmlElement AddMeshRenderer(XmlDocument xmlDoc, XmlElement parent, MeshRenderer renderer)
     {
-        MeshFilter component = renderer.gameObject.GetComponent<MeshFilter>();
+        MeshFilter filter = renderer.gameObject.GetComponent<MeshFilter>();
         // Returning null with no MeshFilter means AddComponent writes nothing for this renderer.
-        if (component != null)
+        if (filter != null)
         {
-            Mesh sharedMesh = component.sharedMesh;
-            XmlElement parent = xmlDoc.CreateElement("MeshRenderer");
-            ShopSaver.AddShader(xmlDoc, parent, renderer.sharedMaterial);
-            ShopSaver.AddChild<string>(xmlDoc, parent, "vector", GetAssetPath(sharedMesh));
-            ShopSaver.AddChild<string>(xmlDoc, parent, "materialName", renderer.sharedMaterial.name);
-            ShopSaver.AddChild<string>(xmlDoc, parent, "texture", GetAssetPath(renderer.sharedMaterial.mainTexture));
-            ShopSaver.AddChild<Vector2>(xmlDoc, parent, "MainTextureOffset", renderer.sharedMaterial.mainTextureOffset);
-            ShopSaver.AddChild<Vector2>(xmlDoc, parent, "MainTextureScale", renderer.sharedMaterial.mainTextureScale);
-            element.AppendChild(parent);
-            return parent;
+            Mesh sharedMesh = filter.sharedMesh;
+            XmlElement element = xmlDoc.CreateElement("MeshRenderer");
+            ShopSaver.AddShader(xmlDoc, element, renderer.sharedMaterial);
+            ShopSaver.AddChild<string>(xmlDoc, element, "vector", GetAssetPath(sharedMesh));
+            ShopSaver.AddChild<string>(xmlDoc, element, "materialName", renderer.sharedMaterial.name);
+            ShopSaver.AddChild<string>(xmlDoc, element, "texture", GetAssetPath(renderer.sharedMaterial.mainTexture));
+            ShopSaver.AddChild<Vector2>(xmlDoc, element, "MainTextureOffset", renderer.sharedMaterial.mainTextureOffset);
+            ShopSaver.AddChild<Vector2>(xmlDoc, element, "MainTextureScale", renderer.sharedMaterial.mainTextureScale);
+            parent.AppendChild(element);
+            return element;
         }
         return null;
     }
 
-    private static XmlElement AddSkinnedMeshRenderer(XmlDocument xmlDoc, XmlElement element, SkinnedMeshRenderer renderer)
+    private static XmlElement AddSkinnedMeshRenderer(XmlDocument xmlDoc, XmlElement parent, SkinnedMeshRenderer renderer)
     {
         Mesh sharedMesh = renderer.sharedMesh;
-        XmlElement parent = xmlDoc.CreateElement("SkinnedMeshRenderer");
-        ShopSaver.AddChild<string>(xmlDoc, parent, "vector", GetAssetPath(sharedMesh));
-        ShopSaver.AddChild<string>(xmlDoc, parent, "materialName", renderer.sharedMaterial.name);
-        ShopSaver.AddChild<string>(xmlDoc, parent, "texture", GetAssetPath(renderer.sharedMaterial.mainTexture));
-        ShopSaver.AddChild<Vector2>(xmlDoc, parent, "MainTextureOffset", renderer.sharedMaterial.mainTextureOffset);
-        ShopSaver.AddChild<Vector2>(xmlDoc, parent, "MainTextureScale", renderer.sharedMaterial.mainTextureScale);
-        element.AppendChild(parent);
-        return parent;
+        XmlElement element = xmlDoc.CreateElement("SkinnedMeshRenderer");
+        ShopSaver.AddChild<string>(xmlDoc, element, "vector", GetAssetPath(sharedMesh));
+        ShopSaver.AddChild<string>(xmlDoc, element, "materialName", renderer.sharedMaterial.name);
+        ShopSaver.AddChild<string>(xmlDoc, element, "texture", GetAssetPath(renderer.sharedMaterial.mainTexture));
+        ShopSaver.AddChild<Vector2>(xmlDoc, element, "MainTextureOffset", renderer.sharedMaterial.mainTextureOffset);
+        ShopSaver.AddChild<Vector2>(xmlDoc, element, "MainTextureScale", renderer.sharedMaterial.mainTextureScale);
+        parent.AppendChild(element);
+        return element;
     }
 
     private static XmlElement AddParticleAnimator(XmlDocument xmlDoc, XmlElement parent, ParticleAnimator animator)
@@ -448,9 +442,6 @@ public class ShopSaver
                 string name = info.FieldType.Name;
                 if (name != null)
                 {
-                    Vector3? nullable;
-                    Vector2? nullable2;
-                    Color? nullable3;
                     // Vector3, Vector2 and Color fields are written as structured elements through
                     // AddChild. A GameObject field becomes an element holding its hash. All other
                     // types fall through to the generic handling below.
@@ -458,14 +449,12 @@ public class ShopSaver
                     {
                         if (name == "Vector2")
                         {
-                            nullable2 = info.GetValue(mono) as Vector2?;
-                            ShopSaver.AddChild<Vector2>(xmlDoc, element, info.Name, nullable2.Value);
+                            ShopSaver.AddChild<Vector2>(xmlDoc, element, info.Name, (Vector2)info.GetValue(mono));
                             continue;
                         }
                         if (name == "Color")
                         {
-                            nullable3 = info.GetValue(mono) as Color?;
-                            ShopSaver.AddChild<Color>(xmlDoc, element, info.Name, nullable3.Value);
+                            ShopSaver.AddChild<Color>(xmlDoc, element, info.Name, (Color)info.GetValue(mono));
                             continue;
                         }
                         if (name == "GameObject")
@@ -481,8 +470,7 @@ public class ShopSaver
                     }
                     else
                     {
-                        nullable = info.GetValue(mono) as Vector3?;
-                        ShopSaver.AddChild<Vector3>(xmlDoc, element, info.Name, nullable.Value);
+                        ShopSaver.AddChild<Vector3>(xmlDoc, element, info.Name, (Vector3)info.GetValue(mono));
                         continue;
                     }
 
@@ -494,9 +482,8 @@ public class ShopSaver
                     {
                         try
                         {
-                            object value = info.GetValue(mono);
-                            Component component = value as Component;
-                            elem.InnerText = (component).GetHashCode().ToString("X");
+                            Component component = info.GetValue(mono) as Component;
+                            elem.InnerText = component.GetHashCode().ToString("X");
                         }
                         catch (Exception)
                         {
@@ -576,8 +563,7 @@ public class ShopSaver
     {
         if (value is Vector3)
         {
-            Vector3? nullable = value as Vector3?;
-            Vector3 vector = (Vector3) nullable.Value;
+            Vector3 vector = (value as Vector3?).Value;
             XmlElement element = xmlDoc.CreateElement(name);
             element.SetAttribute("Type", "Vector3");
             ShopSaver.AddChild<float>(xmlDoc, element, "X", vector.x);
@@ -587,31 +573,29 @@ public class ShopSaver
         }
         else if (value is Vector2)
         {
-            Vector2? nullable2 = value as Vector2?;
-            Vector2 vector2 = (Vector2) nullable2.Value;
-            XmlElement element2 = xmlDoc.CreateElement(name);
-            element2.SetAttribute("Type", "Vector2");
-            ShopSaver.AddChild<float>(xmlDoc, element2, "X", vector2.x);
-            ShopSaver.AddChild<float>(xmlDoc, element2, "Y", vector2.y);
-            parent.AppendChild(element2);
+            Vector2 vector2 = (value as Vector2?).Value;
+            XmlElement element = xmlDoc.CreateElement(name);
+            element.SetAttribute("Type", "Vector2");
+            ShopSaver.AddChild<float>(xmlDoc, element, "X", vector2.x);
+            ShopSaver.AddChild<float>(xmlDoc, element, "Y", vector2.y);
+            parent.AppendChild(element);
         }
         else if (value is Color)
         {
-            Color? nullable3 = value as Color?;
-            Color color = (Color) nullable3.Value;
-            XmlElement element3 = xmlDoc.CreateElement(name);
-            element3.SetAttribute("Type", "Color");
-            ShopSaver.AddChild<float>(xmlDoc, element3, "R", color.r);
-            ShopSaver.AddChild<float>(xmlDoc, element3, "G", color.g);
-            ShopSaver.AddChild<float>(xmlDoc, element3, "B", color.b);
-            ShopSaver.AddChild<float>(xmlDoc, element3, "A", color.a);
-            parent.AppendChild(element3);
+            Color color = (value as Color?).Value;
+            XmlElement element = xmlDoc.CreateElement(name);
+            element.SetAttribute("Type", "Color");
+            ShopSaver.AddChild<float>(xmlDoc, element, "R", color.r);
+            ShopSaver.AddChild<float>(xmlDoc, element, "G", color.g);
+            ShopSaver.AddChild<float>(xmlDoc, element, "B", color.b);
+            ShopSaver.AddChild<float>(xmlDoc, element, "A", color.a);
+            parent.AppendChild(element);
         }
         else
         {
-            XmlElement element4 = xmlDoc.CreateElement(name);
-            element4.InnerText = (value != null) ? value.ToString() : string.Empty;
-            parent.AppendChild(element4);
+            XmlElement element = xmlDoc.CreateElement(name);
+            element.InnerText = (value != null) ? value.ToString() : string.Empty;
+            parent.AppendChild(element);
         }
     }
 
