@@ -99,7 +99,7 @@ public class DialogNextItem : TDialog
 
 		// Fraction of the way from the previous item's threshold to this item's threshold, clamped
 		// to 0..1 by InverseLerp.
-		m_fTargetProgress = (float)Mathf.InverseLerp(prev_item.WarunekPojawienia, item.WarunekPojawienia, SaveGame.Points);
+		m_fTargetProgress = Mathf.InverseLerp(prev_item.WarunekPojawienia, item.WarunekPojawienia, SaveGame.Points);
 		_ProgressBar.Wymiary.x = 0.5f;
 		m_fCurrentProgress = 0.0f;
 		

@@ -35,7 +35,7 @@ public class FishRegister : MonoBehaviour
 	{
 		Vector3 best_fish = Vector3.zero;
 		
-		float best_dist=(float)10000000.0;
+		float best_dist=10000000.0f;
 		for (int i=0; i!=register.Count; i++)
 		{
 			float new_d = Vector3.Distance(register[i].transform.position, my_pos);

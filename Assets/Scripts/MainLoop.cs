@@ -70,8 +70,7 @@ public class MainLoop : MonoBehaviour
 	
 		System.TimeSpan difference = System.DateTime.Now.Subtract(saved_datetime);
 
-		int iHelper = (int)(difference.TotalMinutes);
-		return iHelper;
+		return (int)difference.TotalMinutes;
 	}
 
 	// szacuje ile czasu rybka spedzila wlaczona wzgledem jej wyglodzenia oraz nastroju. Na jej podstawie szacuje nastroj oraz stan przywiezania do siebie w momencie wczytywania sceny.
@@ -136,7 +135,7 @@ public class MainLoop : MonoBehaviour
             TSingleton<IDCloudManager>.singleton.SendDataToCloud();
 		}
 
-		// ustawia datê na aktualn¹
+		// ustawia datę na aktualną
 		System.DateTime currentDateTime = System.DateTime.Now;
 		SaveGame.DataYear = currentDateTime.Year;
 		SaveGame.DataMonth = currentDateTime.Month;
@@ -192,7 +191,7 @@ public class MainLoop : MonoBehaviour
 				if(SaveGame.SelectedTheme == 0)
 					GameMenu.instance.ShowPointsPopup(m_nMinutesSinceLastTurnOn / 10);
 
-				// ustawia datê na aktualn¹
+				// ustawia datę na aktualną
 				System.DateTime currentDateTime = System.DateTime.Now;
 				SaveGame.DataYear = currentDateTime.Year;
 				SaveGame.DataMonth = currentDateTime.Month;
@@ -259,15 +258,13 @@ public class MainLoop : MonoBehaviour
 	{
 		if (pause == true)
 		{
-			// zg³ódŸ
+			// zgłódź
 			int iNotificationID = EtceteraAndroid.scheduleNotification(7 * 24 * 60 * 60, "iQuarium", TSingleton<LocalizationManager>.singleton.GetText("IQ_047"), string.Empty, string.Empty, -1);
-			int iStarvingNotiID = iNotificationID;
-			PlayerPrefs.SetInt("NotiIDStarving", iStarvingNotiID);
+			PlayerPrefs.SetInt("NotiIDStarving", iNotificationID);
 
-			// œmieræ
+			// śmierć
 			iNotificationID = EtceteraAndroid.scheduleNotification(21 * 24 * 60 * 60, "iQuarium", TSingleton<LocalizationManager>.singleton.GetText("IQ_048"), string.Empty, string.Empty, -1);
-			int iDyingNotiID = iNotificationID;
-			PlayerPrefs.SetInt("NotiIDDying", iDyingNotiID);
+			PlayerPrefs.SetInt("NotiIDDying", iNotificationID);
 			
 			FlurryWrapper.endTimedEvent("Enter Game");
 			FlurryWrapper.logEvent("Left Game");
